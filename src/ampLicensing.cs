@@ -72,9 +72,9 @@ namespace Licensing
             // returns the first one found.
             if (m_InfoId <= 0)
             {
-                DataTable dt = m_LocalDBDatastore.CreateAndLoadDatatable("alcInstallationInfo",
-                                string.Format("Select * From alcInstallationInfo Where MachineId = '{0}' and " +
-                                              "InstallationId = '{1}'", SqlText(MachineId), SqlText(InstallationId)));
+                string selectInstallation = string.Format("Select * From alcInstallationInfo Where MachineId = '{0}' and " +
+                                              "InstallationId = '{1}'", SqlText(MachineId), SqlText(InstallationId));
+                DataTable dt = m_LocalDBDatastore.CreateAndLoadDatatable("alcInstallationInfo", selectInstallation);
                 if (dt.Rows.Count == 0)
                 {
                     DataRow dr = dt.NewRow();
@@ -83,10 +83,7 @@ namespace Licensing
                     dt.Rows.Add(dr);
                     var scripts = new string[] { "Insert Into alcInstallationInfo (InstallationId,MachineId) Values (@InstallationId,@MachineId)", "", "" };
                     m_LocalDBDatastore.UpdateDB(dt, "alcInstallationInfo", scripts, null, null, null);
-                    // The reload filters by MachineId only, so with several installations on one
-                    // machine row 0 may belong to another installation.
-                    dt = m_LocalDBDatastore.CreateAndLoadDatatable("alcInstallationInfo",
-                                string.Format("Select * From alcInstallationInfo Where MachineId = '{0}'", SqlText(MachineId)));
+                    dt = m_LocalDBDatastore.CreateAndLoadDatatable("alcInstallationInfo", selectInstallation);
                 }
                 m_InfoId = Convert.ToInt32(dt.Rows[0]["ID"].ToString());
             }
