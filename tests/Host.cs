@@ -44,7 +44,7 @@ namespace Licensing.Tests
                 if (dialog == null || (shown != null && shown.Contains(dialog))) return;
                 if (shown != null) shown.Add(dialog);
                 user(dialog);
-                dialog.Close();
+                if (dialog.DialogResult == DialogResult.None) dialog.Close();
             };
             timer.Start();
             return timer;
