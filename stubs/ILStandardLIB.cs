@@ -28,12 +28,12 @@ namespace ILStandardLIB
             }
             return "";
         }
-        public static string WriteToken(string key, string text, string value, string sep = ";")
+        public static string WriteToken(string key, string text, string value)
         {
-            var pairs = (text ?? "").Split(new[] { sep }, StringSplitOptions.RemoveEmptyEntries)
+            var pairs = (text ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
                 .Where(p => string.Compare(p.Split('=')[0].Trim(), key, true) != 0).ToList();
             pairs.Add(key + "=" + value);
-            return string.Join(sep, pairs);
+            return string.Join(";", pairs);
         }
         public static string StrUpToToken(ref string text, string token)
         {
