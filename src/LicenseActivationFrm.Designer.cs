@@ -233,7 +233,7 @@ namespace Licensing
       this.Name = "LicenseActivationFrm";
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
       this.Text = "License activation";
-      this.Load += new System.EventHandler(this.LicenseActivationExFrm_Load);
+      this.Load += new System.EventHandler(this.LicenseActivationFrm_Load);
       ((System.ComponentModel.ISupportInitialize)(this.panelControl1)).EndInit();
       this.panelControl1.ResumeLayout(false);
       ((System.ComponentModel.ISupportInitialize)(this.xtcWizard)).EndInit();

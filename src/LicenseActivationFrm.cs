@@ -47,7 +47,7 @@ namespace Licensing
       m_License = new ProductLicenseManager().LoadLicense(ILStandardLIB.ilStandardLIB.ApplicationName);
     }
 
-    private void LicenseActivationExFrm_Load(object sender, EventArgs e)
+    private void LicenseActivationFrm_Load(object sender, EventArgs e)
     {
       LoadLicense();
       switch (m_License.Status)
