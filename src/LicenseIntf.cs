@@ -73,9 +73,9 @@ namespace Licensing
             string cxnFeatures = "";
             foreach (string feature in m_ProductInfo.ProductModules)
             {
-                string feature2 = feature;
-                string key = ilStandardLIB.StrUpToToken(ref feature2, "=");
-                if (ilStandardLIB.s2i(feature2, 0) > 0 && feature.IndexOf("cxn", StringComparison.InvariantCultureIgnoreCase) == 0) cxnFeatures = cxnFeatures + (cxnFeatures == "" ? "" : "/") + key.Substring(3, key.Length - 3);
+                string featureQnt = feature;
+                string key = ilStandardLIB.StrUpToToken(ref featureQnt, "=");
+                if (ilStandardLIB.s2i(featureQnt, 0) > 0 && feature.IndexOf("cxn", StringComparison.InvariantCultureIgnoreCase) == 0) cxnFeatures = cxnFeatures + (cxnFeatures == "" ? "" : "/") + key.Substring(3, key.Length - 3);
             }
 
             flag = (string.Format("ActivationDate={0};ConcurrentUsersNo={1};DBServerName={2};Product={3};ProductFamily={4};ProductFeatures={5};TrialDays={6};IsTrial={7};SerialNo={8};Flags=[{9}]",
