@@ -88,9 +88,9 @@ namespace Licensing
 
         private void OnSuccessfullActivation()
         {
-            EventHandler temp = SuccessfullActivation;
-            if (temp != null)
-                temp(this, EventArgs.Empty);
+            EventHandler handler = SuccessfullActivation;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
         private void StoreLicAndGetInfoForLicence(ProductLicense license)
         {
