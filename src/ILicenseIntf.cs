@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using ILVSLib;
-using Activatar;
-
 namespace Licensing
 {
     /// <summary>

@@ -4,7 +4,6 @@ using DevExpress.XtraEditors;
 using System.Windows.Forms;
 using System.Drawing;
 using Activatar;
-using System.Reflection;
 using ILStandardLIB;
 
 namespace Licensing

@@ -1,8 +1,3 @@
-using System.Security.Cryptography;
-using System.Xml.Serialization;
-using System.Security;
-
-
 namespace Licensing
 {
     /// <summary>
